@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class UI_Destroy : MonoBehaviour
+{
+
+	public float DelayTime = 0f;
+
+	// Use this for initialization
+	void Start () {
+		Destroy (gameObject, DelayTime);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CriticalMng : MonoBehaviour {
+
+	public UI_Number ui_num;
+
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using GAMEPROTOCOL;
+
+public class BoxShapeObject : MonoBehaviour 
+{
+	public BoxShape[] boxShape;
+}
