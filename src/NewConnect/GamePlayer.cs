@@ -3,6 +3,8 @@ using GAMEPROTOCOL;
 
 namespace GAMEPROTOCOL
 {
+	public enum CUBESTATE { stop, end, die }
+
 	[System.Serializable]
 	public class BoxShape
 	{
