@@ -212,6 +212,7 @@ public class SharData  : MonoBehaviour
 			changeAudio = ad;
 		}else
 		{
+			changeAudio = ad;
 			myBgmAudio.clip = ad;
 			myBgmAudio.Play();
 			audioChangeValue = 2;
