@@ -425,7 +425,7 @@ public class newPlayerMng : MonoBehaviour {
 						}
 					}
 
-					animalSelectList.SetAnimallist(animalMng.animals[i], SharData.instance.GetAnimalData(i), i, listIndex, animalMng.GetAnimalSprite(i));
+					animalSelectList.SetAnimallist(topMng, SharData.instance.GetAnimalData(i), i, listIndex, animalMng.GetAnimalSprite(i));
 					listIndex ++;
 				}
 			}
