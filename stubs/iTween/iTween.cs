@@ -1,6 +1,6 @@
 // Stand-in for the iTween tween plug-in: each tween is an iTween component on the tweened object that moves its value
 // from start to end over "time" after "delay", one step a frame, with plain linear easing, and ends on the exact end
-// value ("From" ends where the object was; punch and shake end back at the start).
+// value ("From" starts at once on its value and ends where the object was; punch and shake end back at the start).
 using System;
 using System.Collections;
 using UnityEngine;
@@ -58,6 +58,12 @@ public class iTween : MonoBehaviour
 		if (args.ContainsKey("delay")) tween.delay = Convert.ToSingle(args["delay"]);
 		if (args.ContainsKey("looptype")) tween.loopType = (LoopType)args["looptype"];
 		if (args.ContainsKey("islocal")) tween.isLocal = (bool)args["islocal"];
+		if (from)
+		{
+			// iTween puts the object on its "from" value at once, before any delay
+			tween.Begin();
+			tween.Apply(0);
+		}
 	}
 
 	void Finish()
