@@ -216,6 +216,22 @@ public class TeamTests : GameTest
 	}
 
 	[Fact]
+	public void TheStageSceneStartsWithTheTeamsHpAtkAndItsLeader()
+	{
+		SharData data = SharData.instance;
+		data.SetAnimalData(0, 6);
+		data.SetAnimalData(2, 3);
+		data.playerhelperAnimal1 = 2;
+		StageAnimalSelectList list;
+		newPlayerMng p = Player(out list);
+
+		// animal 0 at level 6 (hp 160, atk 22) and animal 2 at level 3 (hp 330, atk 36)
+		Assert.Equal(new[] { "600", "158" }, new[] { p.playerTexts[2].text, p.playerTexts[6].text });
+		Assert.Equal(new[] { "600", "158" }, new[] { stage.hpText.text, stage.atkText.text });
+		Assert.Equal(100, stage.playerAnimalTrans.GetComponentsInChildren<TopAnimalMng>().Single().Hp);
+	}
+
+	[Fact]
 	public void TheTeamTakesAnOwnedLeaderAndHelpersOfAnotherKind()
 	{
 		SharData data = SharData.instance;

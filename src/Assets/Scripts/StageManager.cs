@@ -11,6 +11,12 @@ public class StageManager : MonoBehaviour {
 
 	TopAnimalMng playerAnimal;
 
+	void Start()
+	{
+		animalMng.ResetPlayerState ();
+		SetPlayerAnimal ();
+	}
+
 	public void ClickTutoButton()
 	{
 		tutoState++;
