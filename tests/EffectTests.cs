@@ -41,8 +41,12 @@ public class EffectTests : GameTest
 		}
 		prefab.colorDestroyTime = 0.5f;
 		UI_Number fading = UnityEngine.Object.Instantiate(prefab);
+		nums[0].frontIcon = new GameObject("front").transform;
+		nums[0].endIcon = new GameObject("end").transform;
 		Host.Frame();
 		Assert.Equal("1@0,0@0.5,5@1", Digits(nums[0]));
+		Assert.Equal(-0.75f, nums[0].frontIcon.position.x);
+		Assert.Equal(1.75f, nums[0].endIcon.position.x);
 		Assert.Equal("1@-0.5,0@0,5@0.5", Digits(nums[1]));
 		Assert.Equal("1@-1,0@-0.5,5@0", Digits(nums[2]));
 
@@ -77,7 +81,7 @@ public class EffectTests : GameTest
 			s.ScaleType = 2 + k;
 			s.TargetScale = new Vector3(3, 3, 3);
 			s.ScaleTime = 1;
-			s.ScaleDelayTime = 0.25f;
+			s.ScaleDelayTime = 0.5f;
 			UI_Rotate r = Add<UI_Rotate>();
 			r.RotateType = new[] { 0, 2, 1 }[k];
 			r.TargetRotation = new Vector3(0, 0, 90);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -258,6 +259,8 @@ public class ShopTests : GameTest
 		Assert.Equal("180", movie.goldText.text);
 		Assert.False(movie.timeText.gameObject.activeSelf);
 
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("ko-KR");
 		Host.Click(new Vector3(400, 300, 0));
 		Assert.Equal(1180, data.playerGold);
 		Assert.Equal(180, data.achiveValues[4]);
@@ -273,6 +276,13 @@ public class ShopTests : GameTest
 		Host.Click(new Vector3(400, 300, 0));
 		Assert.Equal(1180, data.playerGold);
 		Assert.Equal(1, data.achiveValues[10]);
+
+		// the phone's language changes: the countdown still reads the saved time
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		Host.Frame();
+		CultureInfo.CurrentCulture = culture;
+		Assert.True(movie.timeText.gameObject.activeSelf);
+		Assert.Matches("^04:5[89]$", movie.timeText.text);
 	}
 
 	[Fact]
@@ -290,5 +300,10 @@ public class ShopTests : GameTest
 		Host.Click(new Vector3(400, 300, 0));
 		Assert.Equal(100, data.playerGold);
 		Assert.Equal(1, data.achiveValues[10]);
+
+		// a time saved in another language's format can't be read: the ad can be watched
+		data.adviewStringTime = DateTime.Now.ToString(new CultureInfo("ko-KR"));
+		Host.Click(new Vector3(400, 300, 0));
+		Assert.Equal(200, data.playerGold);
 	}
 }

@@ -38,7 +38,8 @@ public class MovieTimeMng : MonoBehaviour
 	void OnMouseDown()
 	{
 		bool canWatch = false;
-		DateTime getTime = DateTime.Parse(SharData.instance.adviewStringTime);
+		DateTime getTime;
+		DateTime.TryParse(SharData.instance.adviewStringTime, out getTime);
 		TimeSpan ts = DateTime.Now - getTime;
 
 		if (ts.TotalMinutes >= 5.0)
@@ -71,7 +72,7 @@ public class MovieTimeMng : MonoBehaviour
 					SharData.instance.achiveValues[4] += advertisementGold; 
 					SharData.instance.achiveValues[10]++;
 					isAdShow = false;
-					SharData.instance.adviewStringTime = System.DateTime.Now.ToString();
+					SharData.instance.adviewStringTime = System.DateTime.Now.ToString("o");
 					SharData.instance.SaveUserData();
 					break;
 			    case ShowResult.Skipped: 
@@ -102,7 +103,8 @@ public class MovieTimeMng : MonoBehaviour
 	{
 		//watch ad
 		bool canWatch = false;
-		DateTime getTime = DateTime.Parse(SharData.instance.adviewStringTime);
+		DateTime getTime;
+		DateTime.TryParse(SharData.instance.adviewStringTime, out getTime);
 		TimeSpan ts = DateTime.Now - getTime;
 
 		if (ts.TotalMinutes >= 5.0)

@@ -22,7 +22,7 @@ public class ReConnectServerYEs : MonoBehaviour
             if(SharData.instance.isServerConnected)
             {
                 parentObject.SetActive(false);
-                yesClick = true;
+                yesClick = false;
             }
         }
         else

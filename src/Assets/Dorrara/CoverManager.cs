@@ -31,12 +31,12 @@ public class CoverManager : MonoBehaviour {
 		Invoke ("CreateStageBox", 0.4f);
 	}
 	public void SelectedDown() {
-		
+		CancelInvoke ("CreateStageBox");
 		iTween.ScaleTo (coverMain.gameObject, iTween.Hash("scale", new Vector3 ( 1,  1, 1),"time",0.5f));
 		DestroyBox ();
 	}
 	void DestroyBox() {
-	
+		if (stageBoxParent != null)
 		Destroy (stageBoxParent.gameObject);
 	}
 	void CreateStageBox() {

@@ -590,7 +590,7 @@ public class SharData  : MonoBehaviour
 			PlayerPrefs.SetInt("achiveGets"+i.ToString(), achiveGets[i]);
 		}
 		
-		for(int i=0; i < 5; i++){
+		for(int i=0; i < 6; i++){
 			PlayerPrefs.SetInt("skillCount"+i.ToString(), skillCount[i]);
 		}
 		
@@ -665,7 +665,7 @@ public class SharData  : MonoBehaviour
 				achiveGets[i]  = PlayerPrefs.GetInt("achiveGets"+i.ToString(), achiveGets[i]) ;
 			}
 			
-			for(int i=0; i < 5; i++){
+			for(int i=0; i < 6; i++){
 				skillCount[i]  = PlayerPrefs.GetInt("skillCount"+i.ToString(), skillCount[i]) ;
 			}
 			
@@ -677,7 +677,7 @@ public class SharData  : MonoBehaviour
 			
 			System.DateTime tpTime = System.DateTime.Now;
 			tpTime = tpTime.AddDays(-1);
-			adviewStringTime =tpTime.ToString(); 
+			adviewStringTime =tpTime.ToString("o"); 
 			adviewStringTime = PlayerPrefs.GetString("adviewStringTime", adviewStringTime);
 
 

@@ -145,7 +145,7 @@ public class UI_Number : MonoBehaviour
 
 
 		if (frontIcon != null) {
-			frontIcon.position = transform.position + new Vector3 (DigitSpace * i + DigitSpace * 0.5f, 0, 0);
+			frontIcon.position = transform.position + new Vector3 (-DigitSpace * 1.5f, 0, 0);
 		}
 		if (endIcon != null) {
 			endIcon.position = transform.position + new Vector3 (DigitSpace * i + DigitSpace * 0.5f, 0, 0);

@@ -34,16 +34,16 @@ public class UI_Rotate : MonoBehaviour
 
 	public void RotateTo ()
 	{
-		iTween.RotateTo (gameObject, iTween.Hash ("rotation", TargetRotation, "time", RotateTime,"easetype",RotateEaseType,"delay",RotateDelayTime));
+		iTween.RotateTo (gameObject, iTween.Hash ("rotation", TargetRotation, "time", RotateTime,"easetype",RotateEaseType,"delay",RotateDelayTime,"islocal",IsLocal));
 	}
 
 	public void RotateLoop ()
 	{
-		iTween.RotateTo (gameObject, iTween.Hash ("rotation", TargetRotation, "time", RotateTime, "looptype", iTween.LoopType.loop,"easetype",RotateEaseType,"delay",RotateDelayTime));
+		iTween.RotateTo (gameObject, iTween.Hash ("rotation", TargetRotation, "time", RotateTime, "looptype", iTween.LoopType.loop,"easetype",RotateEaseType,"delay",RotateDelayTime,"islocal",IsLocal));
 	}
 
 	public void RotatePingpong ()
 	{
-		iTween.RotateTo (gameObject, iTween.Hash ("rotation", TargetRotation, "time", RotateTime, "looptype", iTween.LoopType.pingPong,"easetype",RotateEaseType,"delay",RotateDelayTime));
+		iTween.RotateTo (gameObject, iTween.Hash ("rotation", TargetRotation, "time", RotateTime, "looptype", iTween.LoopType.pingPong,"easetype",RotateEaseType,"delay",RotateDelayTime,"islocal",IsLocal));
 	}
 }

@@ -20,7 +20,7 @@ public class UI_Scale : MonoBehaviour
 	{
 		StartScale = transform.localScale;
 		if(ScaleType>1){
-			Invoke("MoveScale",ScaleDelayTime);
+			MoveScale ();
 		}
 	}
 

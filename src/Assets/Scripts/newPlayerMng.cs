@@ -581,6 +581,7 @@ public class newPlayerMng : MonoBehaviour {
 	{
 		if (b) {
 			isUp = true;
+			CancelInvoke("ResetPosition");
 			
 			etcObject.SetActive(true);
 			
