@@ -98,34 +98,25 @@ public class BoxShapeUiManager : MonoBehaviour
 					int cubeY = minusY - 1 - (k - minY);
 					float size = boxResize * 20;
 
-					SpriteRenderer temp
- = (SpriteRenderer
-)GameObject.Instantiate(sprite);
+					SpriteRenderer temp = GameObject.Instantiate(sprite);
 
-					temp
-.transform.parent = transform;
-					temp
-.transform.localPosition = new Vector3(-minusX * 0.5f * size + cubeX * size + size * 0.5f, -minusY * 0.5f * size + cubeY * size + size * 0.5f, -1);
-					temp
-.transform.localScale = new Vector3(boxResize, boxResize, 1);
+					temp.transform.parent = transform;
+					temp.transform.localPosition = new Vector3(-minusX * 0.5f * size + cubeX * size + size * 0.5f, -minusY * 0.5f * size + cubeY * size + size * 0.5f, -1);
+					temp.transform.localScale = new Vector3(boxResize, boxResize, 1);
 
 					switch(colorNum)
 					{
 					case 1:
-						temp
-.color = colors[0];
+						temp.color = colors[0];
 						break;
 					case 2:
-						temp
-.color = colors[1];
+						temp.color = colors[1];
 						break;
 					case 3:
-						temp
-.color = colors[2];
+						temp.color = colors[2];
 						break;
 					case 4:
-						temp
-.color = colors[3];
+						temp.color = colors[3];
 						break;
 					}
 				}
