@@ -135,7 +135,7 @@ public class MainOptionMng : MonoBehaviour
 			transform.position = new Vector3(400, -1776.2f, -200);
 
 			//이동
-			iTween.MoveTo(gameObject, iTween.Hash(new object[] { "position", new Vector3(400, -640, -200), "time", 1, "easetype", iTween.EaseType.easeOutCirc}));
+			iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(400, -640, -200), "time", 1, "easetype", iTween.EaseType.easeOutCirc));
 			
 			//흔들
 			for (int i = 0; i < 3; i++)
@@ -154,7 +154,7 @@ public class MainOptionMng : MonoBehaviour
 			transform.position = new Vector3(400, -640, -200);
 
 			//이동
-			iTween.MoveTo(gameObject, iTween.Hash(new object[] { "position", new Vector3(400, -1776.2f, -200), "time", 0.25f, "easetype", iTween.EaseType.linear }));
+			iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(400, -1776.2f, -200), "time", 0.25f, "easetype", iTween.EaseType.linear));
 
 			Invoke("ResetPosition", 0.35f);
 		}
