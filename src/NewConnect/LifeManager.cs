@@ -107,7 +107,7 @@ public class LifeManager : MonoBehaviour
 			{
 				if (redCaution == null)
 				{
-					redCaution = (GameObject)Instantiate(prefabRedCaution);
+					redCaution = Instantiate(prefabRedCaution);
 				}
 			}
 			else

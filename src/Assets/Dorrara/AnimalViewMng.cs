@@ -70,7 +70,7 @@ public class AnimalViewMng : MonoBehaviour {
 		int yCount = selectNum / 4 ;
 		int i = selectNum % 4;
 		Vector3 position = new Vector3 (-243 + i * 162, -103 - yCount * 175, -1);
-		AnimalViewBox p = Instantiate (animalView) as AnimalViewBox;
+		AnimalViewBox p = Instantiate (animalView);
 		childViewAnimals[selectNum]= p;
 		p.transform.parent = scrollTrans;
 		p.transform.localPosition = position;
@@ -143,7 +143,7 @@ public class AnimalViewMng : MonoBehaviour {
 		}
 
 		if (animalCount > 0) {
-			selectAnimalObject = Instantiate (animalMng.GetAnimals (sN)) as TopAnimalMng;
+			selectAnimalObject = Instantiate (animalMng.GetAnimals (sN));
 			selectAnimalObject.transform.parent = selectAnimal;
 			selectAnimalObject.transform.localPosition = Vector3.zero;
 			selectAnimalObject.transform.localScale = new Vector3(0.85f,0.85f,1);
@@ -216,7 +216,7 @@ public class AnimalViewMng : MonoBehaviour {
 				}
 			}
 		} else if (animalCount == 0) {
-			selectAnimalObject = Instantiate (animalMng.GetAnimals (sN)) as TopAnimalMng;
+			selectAnimalObject = Instantiate (animalMng.GetAnimals (sN));
 			selectAnimalObject.transform.parent = selectAnimal;
 			selectAnimalObject.transform.localPosition = Vector3.zero;
 			selectAnimalObject.transform.localScale = new Vector3(0.85f,0.85f,1);
@@ -266,7 +266,7 @@ public class AnimalViewMng : MonoBehaviour {
 			int yCount = a / 4 ;
 			int i = a % 4;
 			Vector3 position = new Vector3 (-243 + i * 162, -103 - yCount * 175, -1);
-			AnimalViewBox p = Instantiate (animalView) as AnimalViewBox;
+			AnimalViewBox p = Instantiate (animalView);
 		
 			childViewAnimals[a]= p;
 	

@@ -48,7 +48,7 @@ public class CoverManager : MonoBehaviour {
 		int svc = SharData.instance.GetStarCount (SharData.instance.stageSelected);
 	for(int i =0; i<16; i++) {
 			byte nextValue = SharData.instance.GetStageData(i+baseValue);
-			stageBoxMng sB = Instantiate(prefabStageBox) as stageBoxMng;
+			stageBoxMng sB = Instantiate(prefabStageBox);
 			sB.SetStageNum(i+1,nextValue,svc);
 			sB.transform.parent = stageBoxParent;
 			int xCount = i%4;

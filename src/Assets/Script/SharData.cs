@@ -437,7 +437,7 @@ public class SharData  : MonoBehaviour
         int stageN = maxClear / 16;
 		
         stageN++;
-		int subStageN = (int)(maxClear % 16);
+		int subStageN = maxClear % 16;
 		if(subStageN == 0)
 		{
 			subStageN = 1;
@@ -460,14 +460,13 @@ public class SharData  : MonoBehaviour
 	}
 	public void UpdateStageValueFromFile(int stageNum, int stageSubNum)
 	{
-		int subStage = (int)stageSubNum;
 		string filename = "stage"+ stageNum.ToString();
 		TextAsset ta = (TextAsset)Resources.Load(filename);
 		string result = ta.text;
 		string [] boxString = result.Split(new char [] {'\n'});
-		if(boxString.Length > subStage)
+		if(boxString.Length > stageSubNum)
 		{
-			string [] lineString = boxString[subStage].Split(new char [] {','});
+			string [] lineString = boxString[stageSubNum].Split(new char [] {','});
 			string [] tempStringPoint = lineString[0].Split(new char [] {'`'});
 			string [] tempStringType1 = lineString[1].Split(new char [] {'`'});
 			string [] tempStringType2 = lineString[2].Split(new char [] {'`'});
@@ -671,7 +670,7 @@ public class SharData  : MonoBehaviour
 			
 			int values = 3;
 		
-			values = PlayerPrefs.GetInt("soundBit", values);;
+			values = PlayerPrefs.GetInt("soundBit", values);
 			effectEnable = GetBitData((byte)values, 0);
 			soundEnable = GetBitData((byte)values, 1);
 			
@@ -787,9 +786,9 @@ public class SharData  : MonoBehaviour
 			if (s_Instance == null) {
 				var go = new GameObject("SharData");
 				s_Instance = go.AddComponent(typeof(SharData)) as SharData;
-				s_Instance.myBgmAudio = go.AddComponent<AudioSource>() as AudioSource;
+				s_Instance.myBgmAudio = go.AddComponent<AudioSource>();
 				s_Instance.myBgmAudio.loop = true;
-				s_Instance.myEffectAudio= go.AddComponent<AudioSource>() as AudioSource;
+				s_Instance.myEffectAudio= go.AddComponent<AudioSource>();
 				s_Instance.InitSharData();
 				Debug.Log("Could not locate an SharData object.  SharData was Generated Automaticly.");
 			}

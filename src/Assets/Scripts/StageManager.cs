@@ -27,7 +27,7 @@ public class StageManager : MonoBehaviour {
 		if (playerAnimal != null) {
 			Destroy (playerAnimal.gameObject);
 		}
-		playerAnimal = Instantiate (animalMng.GetAnimals (SharData.instance.playerSelectAnaimal)) as TopAnimalMng;
+		playerAnimal = Instantiate (animalMng.GetAnimals (SharData.instance.playerSelectAnaimal));
 		playerAnimal.transform.parent = playerAnimalTrans;
 		playerAnimal.transform.localPosition = Vector3.zero;
 

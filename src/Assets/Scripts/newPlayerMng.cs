@@ -36,7 +36,7 @@ public class newPlayerMng : MonoBehaviour {
 
 	void Start () {
 		etcObject.SetActive (false);
-		scrollCheckValue = (float) Screen.height * 0.5f*0.0078125f;
+		scrollCheckValue = Screen.height * 0.5f*0.0078125f;
 
 
 	}
@@ -50,7 +50,7 @@ public class newPlayerMng : MonoBehaviour {
 		if (animalSelectList.maxCount == 5) {
 			maxPos = 149;
 		} else if (animalSelectList.maxCount > 5) {
-			maxPos = 149.0f + ((float) (animalSelectList.maxCount - 5) * 184.2f);
+			maxPos = 149.0f + (animalSelectList.maxCount - 5) * 184.2f;
 		}
 		
 		popo.y += f*SharData.instance.screenDelta;
@@ -157,7 +157,7 @@ public class newPlayerMng : MonoBehaviour {
 	void CheckClick(Vector3 po)
 	{
 		Ray ray = Camera.main.ScreenPointToRay (po);
-		RaycastHit2D hits = (Physics2D.Raycast (ray.origin, ray.direction, 1000f, clickLayer));
+		RaycastHit2D hits = Physics2D.Raycast (ray.origin, ray.direction, 1000f, clickLayer);
 		
 		if (hits.collider != null) {
 			
@@ -447,7 +447,7 @@ public class newPlayerMng : MonoBehaviour {
 		}
 
 		TopAnimalMng temp = animalMng.GetAnimals(SharData.instance.playerSelectAnaimal);
-		animals [0] = Instantiate (temp) as TopAnimalMng;
+		animals [0] = Instantiate (temp);
 		animals [0].transform.parent = animalPositions [0];
 		animals [0].transform.localPosition = Vector3.zero;
 		animals [0].transform.localScale = Vector3.one;
@@ -504,7 +504,7 @@ public class newPlayerMng : MonoBehaviour {
 			animalTexts [2].text = tempHp.ToString ();
 			animalTexts [3].text = tempAtk.ToString ();
 			
-			animals [1] = Instantiate (temp) as TopAnimalMng;
+			animals [1] = Instantiate (temp);
 			animals [1].transform.parent = animalPositions [1];
 			animals [1].transform.localPosition = Vector3.zero;
 			animals [1].transform.localScale = new Vector3(-0.5f, 0.5f, 1.0f);
@@ -529,7 +529,7 @@ public class newPlayerMng : MonoBehaviour {
 			animalTexts [4].text = tempHp.ToString ();
 			animalTexts [5].text = tempAtk.ToString ();
 			
-			animals [2] = Instantiate (temp) as TopAnimalMng;
+			animals [2] = Instantiate (temp);
 			animals [2].transform.parent = animalPositions [2];
 			animals [2].transform.localPosition = Vector3.zero;
 			animals [2].transform.localScale = new Vector3(-0.5f, 0.5f, 1.0f);

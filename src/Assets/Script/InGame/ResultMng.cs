@@ -172,9 +172,9 @@ public class ResultMng : MonoBehaviour {
 
 							if(bb)
 							{
-								SharData.instance.playerGold = SharData.instance.playerGold+(int)((float)(SharData.instance.bonusPoint[1])*(0.9f+SharData.instance.playerSoloGp*0.1f));
-								SharData.instance.achiveValues[4]=SharData.instance.achiveValues[4]+(int)((float)(SharData.instance.bonusPoint[1])*(0.9f+SharData.instance.playerSoloGp*0.1f));
-								SharData.instance.gameResultPoints[0]=SharData.instance.gameResultPoints[0]+(int)((float)(SharData.instance.bonusPoint[1])*(0.9f+SharData.instance.playerSoloGp*0.1f));
+								SharData.instance.playerGold = SharData.instance.playerGold+(int)(SharData.instance.bonusPoint[1]*(0.9f+SharData.instance.playerSoloGp*0.1f));
+								SharData.instance.achiveValues[4]=SharData.instance.achiveValues[4]+(int)(SharData.instance.bonusPoint[1]*(0.9f+SharData.instance.playerSoloGp*0.1f));
+								SharData.instance.gameResultPoints[0]=SharData.instance.gameResultPoints[0]+(int)(SharData.instance.bonusPoint[1]*(0.9f+SharData.instance.playerSoloGp*0.1f));
 								allCheckIng++;
 								checkBoxs[i].SetActive(true);
 								gtemp = SharData.instance.SetBitData( gtemp,i+1,true);

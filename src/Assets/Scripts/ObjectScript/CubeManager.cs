@@ -217,7 +217,7 @@ public class CubeManager : MonoBehaviour
 
 	public void SetDie()
 	{
-		GameObject obj = ((GameObject)GameObject.Instantiate(trailObject, transform.position, Quaternion.identity));
+		GameObject obj = (GameObject)GameObject.Instantiate(trailObject, transform.position, Quaternion.identity);
 		obj.SendMessage("SetColor", colorNumber - 1, SendMessageOptions.DontRequireReceiver);
 
 		cubeState = CUBESTATE.die;
