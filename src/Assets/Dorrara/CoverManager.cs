@@ -45,11 +45,11 @@ public class CoverManager : MonoBehaviour {
 		g.transform.localPosition = Vector3.zero;
 		stageBoxParent = g.transform;
 		int baseValue = SharData.instance.stageSelected * 16;
-		int svc = SharData.instance.GetStarCount (SharData.instance.stageSelected);
+		int starCount = SharData.instance.GetStarCount (SharData.instance.stageSelected);
 	for(int i =0; i<16; i++) {
 			byte nextValue = SharData.instance.GetStageData(i+baseValue);
 			stageBoxMng sB = Instantiate(prefabStageBox);
-			sB.SetStageNum(i+1,nextValue,svc);
+			sB.SetStageNum(i+1,nextValue,starCount);
 			sB.transform.parent = stageBoxParent;
 			int xCount = i%4;
 			int yCount = i/4;

@@ -43,7 +43,7 @@ public class newPlayerMng : MonoBehaviour {
 
 	void UpdateScroll(float f)
 	{
-		Vector3 popo = animalSelectList.Liast.localPosition;
+		Vector3 listPosition = animalSelectList.Liast.localPosition;
 		
 		float maxPos = 1.0f;
 		
@@ -53,14 +53,14 @@ public class newPlayerMng : MonoBehaviour {
 			maxPos = 149.0f + (animalSelectList.maxCount - 5) * 184.2f;
 		}
 		
-		popo.y += f*SharData.instance.screenDelta;
+		listPosition.y += f*SharData.instance.screenDelta;
 		
-		if (popo.y < 0) {
-			popo.y = 0;
-		} else if (popo.y > maxPos) {
-			popo.y = maxPos;
+		if (listPosition.y < 0) {
+			listPosition.y = 0;
+		} else if (listPosition.y > maxPos) {
+			listPosition.y = maxPos;
 		}
-		animalSelectList.Liast.localPosition = popo;
+		animalSelectList.Liast.localPosition = listPosition;
 	}
 
 

@@ -122,55 +122,55 @@ public class ResultMng : MonoBehaviour {
 					{
 						if( !SharData.instance.GetBitData(gtemp,i+1))
 						{
-							bool bb=false;
+							bool missionDone=false;
 							switch( SharData.instance.missionTypes[i])
 							{
 							case 0:
 								if(SharData.instance.checkMissionCounts[0]<=SharData.instance.missionMaxVale[i])
 								{
-									bb=true;
+									missionDone=true;
 								}
 								break;
 							case 1:
 								if(SharData.instance.checkMissionCounts[1]>=SharData.instance.missionMaxVale[i])
 								{
-									bb=true;
+									missionDone=true;
 								}
 								break;
 							case 2:
 								if(SharData.instance.checkMissionCounts[2]>=SharData.instance.missionMaxVale[i])
 								{
-									bb=true;
+									missionDone=true;
 								}
 								break;
 							case 3:
 								if(SharData.instance.checkMissionCounts[3]>=SharData.instance.missionMaxVale[i])
 								{
-									bb=true;
+									missionDone=true;
 								}
 								break;
 							case 4:
 								if(SharData.instance.checkMissionCounts[4]>=SharData.instance.missionMaxVale[i])
 								{
-									bb=true;
+									missionDone=true;
 								}
 								break;
 							case 5:
 								if(SharData.instance.checkMissionCounts[5]>=SharData.instance.missionMaxVale[i])
 								{
-									bb=true;
+									missionDone=true;
 								}
 								break;
 
 							case 6:
 								if(SharData.instance.checkMissionCounts[6]>=SharData.instance.missionMaxVale[i])
 								{
-									bb=true;
+									missionDone=true;
 								}
 								break;
 							}
 
-							if(bb)
+							if(missionDone)
 							{
 								SharData.instance.playerGold = SharData.instance.playerGold+(int)(SharData.instance.bonusPoint[1]*(0.9f+SharData.instance.playerSoloGp*0.1f));
 								SharData.instance.achiveValues[4]=SharData.instance.achiveValues[4]+(int)(SharData.instance.bonusPoint[1]*(0.9f+SharData.instance.playerSoloGp*0.1f));
