@@ -37,7 +37,7 @@ public class CoverManager : MonoBehaviour {
 	}
 	void DestroyBox() {
 		if (stageBoxParent != null)
-		Destroy (stageBoxParent.gameObject);
+			Destroy (stageBoxParent.gameObject);
 	}
 	void CreateStageBox() {
 		GameObject g = new GameObject ("stageBoxParent");
